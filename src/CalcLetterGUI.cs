@@ -397,11 +397,11 @@ namespace CalcLetter
         }
         private void Button_Begin_Click(System.Object sender, System.EventArgs e)
         {
-            TextBox_Input_Insert("{(}");
+            TextBox_Input_Insert("(");
         }
         private void Button_End_Click(System.Object sender, System.EventArgs e)
         {
-            TextBox_Input_Insert("{)}");
+            TextBox_Input_Insert(")");
         }
         private void Button_Num1_Click(System.Object sender, System.EventArgs e)
         {
@@ -465,7 +465,7 @@ namespace CalcLetter
         }
         private void Button_Add_Click(System.Object sender, System.EventArgs e)
         {
-            TextBox_Input_Insert("{+}");
+            TextBox_Input_Insert("+");
         }
         private void Button_Back_Click(System.Object sender, System.EventArgs e)
         {
@@ -490,15 +490,15 @@ namespace CalcLetter
             TextBox_Input_Insert(" ");
         }
         /// <summary>
-        /// SendKeys types into the focused box, so the box is focused and IME is switched off
-        /// before sending.
+        /// The symbol replaces the selection at the caret of the focused box, with IME switched
+        /// off. Mono's SendKeys cannot type symbols such as √ or Σ, so the text is set directly.
         /// </summary>
         private void TextBox_Input_Insert(string code)
         {
             TextBox_Input.Select();
             TextBox_Input.ImeMode = ImeMode.Off;   // IMEオフ
 
-            System.Windows.Forms.SendKeys.Send(code);
+            TextBox_Input.SelectedText = code;
         }
 
         private void TextBox_Input_Insert2(string code)
@@ -994,6 +994,8 @@ namespace CalcLetter
 
                 labels.objLabel[i].Click -= mouse_click;
                 labels.objLabel[i].Click += mouse_click;
+                labels.objLabel[i].DoubleClick -= mouse_dclick;
+                labels.objLabel[i].DoubleClick += mouse_dclick;
             }
 
             for (int i = 0; i < labels.line_num; i++)
@@ -2225,7 +2227,15 @@ namespace CalcLetter
             sw.Write(footerReader.ReadToEnd());
             sw.Close();
 
-            Process.Start(HTMLFILE);
+            try
+            {
+                Process.Start(HTMLFILE);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                // Mono's shell execute opens no documents, so the desktop's opener is called.
+                Process.Start("xdg-open", HTMLFILE.Replace('\\', Path.DirectorySeparatorChar));
+            }
         }
 
         private void Button_Info_Click(System.Object sender, System.EventArgs e)
