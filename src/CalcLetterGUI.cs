@@ -1806,11 +1806,12 @@ namespace CalcLetter
                 return;
             }
 
-            // The theme path moves up one directory. The previously selected child is found again
-            // by stripping the new parent path plus its separator.
+            // The theme path moves up one directory, keeping its backslashes (Mono's
+            // GetDirectoryName gives slashes). The previously selected child is found again by
+            // stripping the new parent path plus its separator.
             string before_directory = this.theme_path;
             
-            this.theme_path = Path.GetDirectoryName(this.theme_path).ToString();
+            this.theme_path = Path.GetDirectoryName(this.theme_path).ToString().Replace(Path.DirectorySeparatorChar, '\\');
 
             string[] dirs;
             try
