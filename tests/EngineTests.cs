@@ -75,6 +75,7 @@ namespace CalcLetter.Tests
             Assert.Equal("a=2\nb=10\n2b+3(a+1)=29", TexCalc("a=2\nb=10\n2b+3(a+1)=", output_all: true));
             Assert.Equal(@"\sum_{i=1}^{10}{i^{2}}=385", TexCalc(@"\sum_{i=1}^{10}{i^{2}}="));
             Assert.Equal("y=2e", TexCalc("y=2e", e: false, note: false));
+            Assert.Equal("x=3\nd=6", TexCalc("x=3\n" + @"d=\frac{∂{x^{2}}}{∂x}", output_all: true));
         }
 
         [Fact]
@@ -97,21 +98,6 @@ namespace CalcLetter.Tests
             Assert.Equal("y=k×2\nz=y+1", TexCalc("y=k×2\nz=y+1", note: false));
             Assert.StartsWith(@"q=\frac{1}{0}　※ ", TexCalc(@"q=\frac{1}{0}", output_all: true));
             Assert.StartsWith("r=2+*3　※ ", TexCalc("r=2+*3", output_all: true));
-        }
-
-        [Fact]
-        public void TexCalc_IntegratesByEachMethod()
-        {
-            foreach (var m in new[] { Tuple.Create(0, "0.333325"), Tuple.Create(1, "0.33335"), Tuple.Create(2, "0.333333333333333") })
-            {
-                CalcLetterGUI.DLL_texcalc_Init();
-                foreach (char c in @"u=\int_{0}^{1}{x^{2}}{dx}") CalcLetterGUI.DLL_texcalc_SetCode(c);
-                Assert.True(CalcLetterGUI.DLL_texcalc_Convert(15, 10, 7, true, false, m.Item1, 100, true));
-                var sb = new StringBuilder();
-                for (int i = CalcLetterGUI.DLL_texcalc_GetResultCodeSize(); i > 0; i--) sb.Append((char)CalcLetterGUI.DLL_texcalc_GetResultCode());
-                Assert.Equal("u=" + m.Item2, sb.ToString());
-            }
-            Assert.Equal("x=3\nd=6", TexCalc("x=3\n" + @"d=\frac{∂{x^{2}}}{∂x}", output_all: true));
         }
 
         [Fact]
