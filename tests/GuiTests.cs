@@ -359,6 +359,24 @@ namespace CalcLetter.Tests
         });
 
         [Fact]
+        public void Graph_StopEndsARunningSweep() => Child.Run(this, () =>
+        {
+            CalcLetterGUI gui = Gui.Start();
+            Gui.Type(gui, "x=1\ny=x^2");
+            Dialog_Graph graph = OpenGraph(gui);
+            Button create = Get<Button>(graph, "Button_CreateGraph");
+            // The button reads 中断 while the sweep runs; a click on it then stops the sweep.
+            var stop = new Timer { Interval = 300 };
+            stop.Tick += (s, e) => { stop.Stop(); create.PerformClick(); };
+            stop.Start();
+            CreateGraph(graph, "0", "1", "1000000");
+
+            Assert.Equal("処理をキャンセルしました。", Get<Label>(graph, "Label_Msg").Text);
+            Assert.Equal("グラフ作成", create.Text);
+            graph.Close();
+        });
+
+        [Fact]
         public void Graph_ParametricModeTakesXFromAnOutput() => Child.Run(this, () =>
         {
             CalcLetterGUI gui = Gui.Start();
