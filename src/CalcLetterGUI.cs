@@ -377,7 +377,7 @@ namespace CalcLetter
         }
         private void Button_Pow_Click(System.Object sender, System.EventArgs e)
         {
-            TextBox_Input_Insert2("{^}");
+            TextBox_Input_Insert("^");
         }
         private void Button_Sigma_Click(System.Object sender, System.EventArgs e)
         {

@@ -75,6 +75,10 @@ namespace CalcLetter.Tests
             Get<Button>(gui, "Button_Back").PerformClick();
             Assert.Equal("a=√2", gui.TextBox_Input.Text);
             Assert.Equal(3, gui.TextBox_Input.SelectionStart);
+            gui.TextBox_Input.SelectionStart = 4;
+            Get<Button>(gui, "Button_Pow").PerformClick();
+            Get<Button>(gui, "Button_Num2").PerformClick();
+            Assert.Equal("a=√2^2", gui.TextBox_Input.Text);
         });
 
         [Fact]
