@@ -1632,7 +1632,7 @@ namespace CalcLetter
                 string[] dirs;
                 // Directory names are stored without the parent prefix. For example, ".\sample\A"
                 // becomes "A".
-                dirs = Directory.GetDirectories(this.theme_path).Select(x => x.Substring((this.theme_path + "\\").Length)).ToArray();
+                dirs = Directory.GetDirectories(this.theme_path).Select(x => x.Substring((this.theme_path + "\\").Length)).OrderBy(x => x, StringComparer.Ordinal).ToArray();
                 this.ComboBox_Theme.Items.AddRange(dirs);
                 if (dirs.Length == 0)
                 {
@@ -1816,7 +1816,7 @@ namespace CalcLetter
             string[] dirs;
             try
             {
-                dirs = Directory.GetDirectories(this.theme_path).Select(x => x.Substring((this.theme_path + "\\").Length)).ToArray();
+                dirs = Directory.GetDirectories(this.theme_path).Select(x => x.Substring((this.theme_path + "\\").Length)).OrderBy(x => x, StringComparer.Ordinal).ToArray();
                 if (dirs.Length == 0)
                 {
                     this.ComboBox_Theme.Items.Insert(0, "");
@@ -1893,7 +1893,7 @@ namespace CalcLetter
                 if (Directory.GetDirectories(this.theme_path + "\\" + this.ComboBox_Theme.Text).Length != 0)
                 {
                     exist_subtheme = true;
-                    titles = Directory.GetDirectories(this.theme_path + "\\" + this.ComboBox_Theme.Text).Select(x => x.Substring((this.theme_path + "\\" + this.ComboBox_Theme.Text + "\\").Length)).ToArray();
+                    titles = Directory.GetDirectories(this.theme_path + "\\" + this.ComboBox_Theme.Text).Select(x => x.Substring((this.theme_path + "\\" + this.ComboBox_Theme.Text + "\\").Length)).OrderBy(x => x, StringComparer.Ordinal).ToArray();
                     this.ComboBox_Title.Items.AddRange(titles);
                     if (titles.Length != 0) {
                         TextBox_Input.Text = "※ テーマは「" + ComboBox_Theme.Text + "」です。\n";
@@ -1913,7 +1913,7 @@ namespace CalcLetter
             {
                 try
                 {
-                    titles = Directory.GetFiles(theme_path + "\\" + this.ComboBox_Theme.Text, "*.txt", SearchOption.TopDirectoryOnly).Select(x => Path.GetFileNameWithoutExtension(x)).ToArray();
+                    titles = Directory.GetFiles(theme_path + "\\" + this.ComboBox_Theme.Text, "*.txt", SearchOption.TopDirectoryOnly).Select(x => Path.GetFileNameWithoutExtension(x)).OrderBy(x => x, StringComparer.Ordinal).ToArray();
                 }
                 catch
                 {
@@ -1992,7 +1992,7 @@ namespace CalcLetter
             {
                 try
                 {
-                    string[] dirs = Directory.GetDirectories(this.theme_path + "\\" + this.ComboBox_Theme.Text).Select(x => x.Substring((this.theme_path + "\\" + this.ComboBox_Theme.Text + "\\").Length)).ToArray();
+                    string[] dirs = Directory.GetDirectories(this.theme_path + "\\" + this.ComboBox_Theme.Text).Select(x => x.Substring((this.theme_path + "\\" + this.ComboBox_Theme.Text + "\\").Length)).OrderBy(x => x, StringComparer.Ordinal).ToArray();
                     if (dirs.Length == 0)
                     {
                         this.ComboBox_Theme.Items.Insert(0, "");
@@ -2013,7 +2013,7 @@ namespace CalcLetter
             if (ComboBox_Title.Text == "")
             {
                 string[] titles;
-                titles = Directory.GetDirectories(this.theme_path + "\\" + this.ComboBox_Theme.Text).Select(x => x.Substring((this.theme_path + "\\" + this.ComboBox_Theme.Text + "\\").Length)).ToArray();
+                titles = Directory.GetDirectories(this.theme_path + "\\" + this.ComboBox_Theme.Text).Select(x => x.Substring((this.theme_path + "\\" + this.ComboBox_Theme.Text + "\\").Length)).OrderBy(x => x, StringComparer.Ordinal).ToArray();
                 if (titles.Length != 0) {
                     TextBox_Input.Text = "※ テーマは「" + ComboBox_Theme.Text + "」です。\n";
                     TextBox_Input.Text += "※ 上段の ◀ ▶ ボタンで別のテーマを選択できます。\n\n";

@@ -153,8 +153,10 @@ namespace CalcLetter.Tests
             var theme = Get<ComboBox>(gui, "ComboBox_Theme");
             var title = Get<ComboBox>(gui, "ComboBox_Title");
 
+            Assert.Equal(new object[] { "チュートリアル", "応用" }, theme.Items.Cast<object>());
             Assert.Equal("チュートリアル", theme.Text);
-            Assert.Equal(3, title.Items.Count);
+            Assert.Equal(new object[] { "01 四則演算", "02 変数と単位", "03 関数" }, title.Items.Cast<object>());
+            Assert.Equal(0, title.SelectedIndex);
             Get<Button>(gui, "Button_TitleNext").PerformClick();
             Assert.Equal(1, title.SelectedIndex);
             string file = Path.Combine("sample", "チュートリアル", title.Text + ".txt");
