@@ -78,15 +78,33 @@ bool IsSingleName(const ustr& s)
     return !s.empty() && !IsSep(s[0]) && NameEnd(s, 0) == s.size();
 }
 
-// The names that ParseTex.GetVariables finds: units erased, a sum's "i=" and an integral's
-// "{dx}" removed, command words skipped.
-std::vector<ustr> TexNames(ustr s)
+// ParseTex.EraseUnitSyntax: each "[...]" removed, one left open up to and with the line break.
+ustr EraseUnits(ustr s)
 {
     for (size_t p; (p = s.find(u'[')) != ustr::npos;) {
         size_t q = p + 1;
         while (q < s.size() && s[q] != u']' && s[q] != u'\r' && s[q] != u'\n') q++;
         s.erase(p, std::min(q + 1, s.size()) - p);
     }
+    return s;
+}
+
+// ParseTex.IsValueString: once \frac and \sqrt are taken out, only its isvalue characters.
+bool IsValueString(const ustr& s)
+{
+    static const ustr VALUE = u" \u30001234567890１２３４５６７８９０.,°+＋-－*×/÷!！^(){}π\t\r\n";
+    for (size_t i = 0; i < s.size(); i++) {
+        if (s.compare(i, 5, u"\\frac") == 0 || s.compare(i, 5, u"\\sqrt") == 0) i += 4;
+        else if (VALUE.find(s[i]) == ustr::npos) return false;
+    }
+    return true;
+}
+
+// The names that ParseTex.GetVariables finds: units erased, a sum's "i=" and an integral's
+// "{dx}" removed, command words skipped.
+std::vector<ustr> TexNames(ustr s)
+{
+    s = EraseUnits(s);
     for (size_t p = 0; (p = s.find(u"\\sum_{", p)) != ustr::npos; p += 6) {
         size_t e = GroupEnd(s, p + 5), eq = s.find(u'=', p + 6);
         if (eq < e) s.erase(p + 6, eq - p - 5);
@@ -536,7 +554,7 @@ DLLEXPORT BOOL32 DLL_texcalc_Convert(int digit, int max, int min, BOOL32 e, BOOL
         bool shown = true;
         if (assign) {
             std::vector<ustr> names = TexNames(right);
-            shown = output_all || !names.empty();
+            shown = output_all || !IsValueString(EraseUnits(right));
             for (auto& nm : names) if (Normalize(nm) == name) self_sub = true;
         } else if (!rexpr.empty()) unit.clear();   // "expr=something": only the left side counts
 

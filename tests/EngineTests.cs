@@ -62,9 +62,9 @@ namespace CalcLetter.Tests
         [Fact]
         public void TexCalc_WorksLinesTopToBottomAndLeavesPlainInputsOut()
         {
-            string sheet = "a=3\nb=a×2+1[m]\n" + @"c=b^{2}+\frac{1}{4}" + "\n\n1+2×3=";
-            Assert.Equal("b=7[m]\nc=49.25\n1+2×3=7", TexCalc(sheet));
-            Assert.Equal("a=3\nb=7[m]\nc=49.25\n1+2×3=7", TexCalc(sheet, output_all: true));
+            string sheet = "a=3\nb=a×2+1[m]\n" + @"c=b^{2}+\frac{1}{4}" + "\n" + @"q=\sqrt{4}" + "\n" + @"s=\sin{30°}" + "\n\n1+2×3=";
+            Assert.Equal("b=7[m]\nc=49.25\ns=0.5\n1+2×3=7", TexCalc(sheet));
+            Assert.Equal("a=3\nb=7[m]\nc=49.25\nq=2\ns=0.5\n1+2×3=7", TexCalc(sheet, output_all: true));
         }
 
         [Fact]
