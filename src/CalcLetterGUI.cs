@@ -1750,7 +1750,7 @@ namespace CalcLetter
             }
             catch
             {
-                // ignored
+                MessageBox.Show("テキストファイルが保存できません", "エラー");
             }
         }
 

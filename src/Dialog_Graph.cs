@@ -836,7 +836,7 @@ namespace CalcLetter
 			runnning = false;
 
 			// If no Y value was collected the chart is left unchanged and an error is shown.
-			if(gd.graph_values_y[0].Count==0)
+			if(gd.graph_values_y.Count==0 || gd.graph_values_y[0].Count==0)
 			{
 				Label_Msg.Text = "計算できません。数式を見直してください。";
 				Button_CreateGraph.Text = STR_BUTTON_GRAPH;
@@ -940,10 +940,8 @@ namespace CalcLetter
 			}
 			for(int i=0; i<seriesLine_old.Count; i++)
 			{
-				for(int j=0; j<seriesLine.Length; j++)
+				for(int j=0; j<seriesLine_old[i].Length; j++)
 				{
-					// This indexes earlier runs by the current series count, so every stored run
-					// must have at least as many series as the new one.
 					Chart_Graph.Series.Add(seriesLine_old[i][j]);
 				}
 			}

@@ -61,7 +61,8 @@ namespace CalcLetter {
 				// ＼fracブロックの終わりを調査
 				int brace = 0;
 				// The scan stops on the brace that closes the numerator; "/" is inserted right
-				// after it, so "\frac{a}{b}" becomes "{a}/{b}" and later "a /b ".
+				// after it, so "\frac{a}{b}" becomes "{a}/{b}" and later "a /b ". A numerator that is
+				// never closed, as in a line still being typed, gets no "/".
 				for(; index < tex.Count(); index++) {
 					if(tex[index] == '{')
 						brace++;
@@ -73,7 +74,8 @@ namespace CalcLetter {
 				}
 
 				// ＼fracの割る記号に変更
-				tex = tex.Insert(index + 1, "/");
+				if(index < tex.Count())
+					tex = tex.Insert(index + 1, "/");
 
 				index = tex.IndexOf("\\frac{");
 			}

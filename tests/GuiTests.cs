@@ -204,6 +204,13 @@ namespace CalcLetter.Tests
             Gui.Type(gui, "a=1+1");
             Get<Button>(gui, "Button_Save").PerformClick();
             Assert.Equal("a=1+1", Encoding.Unicode.GetString(File.ReadAllBytes(save)));
+            // A text that can't be written says so in a message box.
+            File.Delete(save);
+            Directory.CreateDirectory(save);
+            Gui.Dialogs.Clear();
+            Get<Button>(gui, "Button_Save").PerformClick();
+            Directory.Delete(save);
+            Assert.StartsWith("MessageBoxForm", Assert.Single(Gui.Dialogs));
 
             edit.Checked = false;
             Assert.Equal(example, gui.TextBox_Input.Text);
@@ -361,6 +368,12 @@ namespace CalcLetter.Tests
             Assert.Equal(2, chart.Series.Count);
             Assert.Equal(new[] { new[] { -2.0, 9 }, new[] { -1.0, 4 }, new[] { 0.0, 1 } }, Points(chart.Series[1]));
             Assert.False(Get<Button>(graph, "Button_Excel").Visible);
+
+            // A run with more curves than the earlier ones shows them all.
+            Gui.Type(gui, "x=1\ny=x^2-2x+1\ny=x");
+            Gui.Pump(() => !Get<Timer>(graph, "Timer_Init_Calc").Enabled);
+            CreateGraph(graph, "0", "1", "1");
+            Assert.Equal(4, chart.Series.Count);
             graph.Close();
         });
 
@@ -395,6 +408,12 @@ namespace CalcLetter.Tests
 
             Chart chart = Get<Chart>(graph, "Chart_Graph");
             Assert.Equal(new[] { new[] { 0.0, 0 }, new[] { 2.0, 1 }, new[] { 4.0, 4 } }, Points(Assert.Single(chart.Series)));
+
+            // An X that is never computable gives no point, and says so.
+            Gui.Type(gui, "t=1\nx=1/(t-t)\ny=t^2");
+            Gui.Pump(() => !Get<Timer>(graph, "Timer_Init_Calc").Enabled);
+            CreateGraph(graph, "0", "2", "2");
+            Assert.Equal("計算できません。数式を見直してください。", Get<Label>(graph, "Label_Msg").Text);
             graph.Close();
         });
 
@@ -415,6 +434,9 @@ namespace CalcLetter.Tests
             Chart chart = Get<Chart>(graph, "Chart_Graph");
             Assert.Equal(new[] { new[] { 1.0, 1 }, new[] { 2.0, 4 }, new[] { 3.0, 9 } }, Points(Assert.Single(chart.Series)));
             Assert.Equal("実行回数", chart.ChartAreas["Area1"].AxisX.Title);
+
+            // A fraction whose numerator is still open reads as far as it goes.
+            Assert.Equal("n=1", ParseTex.TexToText("n=\\frac{1"));
             graph.Close();
         });
     }
