@@ -2159,6 +2159,7 @@ namespace CalcLetter
             StreamReader headerReader = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("CalcLetter.header.html"), System.Text.Encoding.Unicode);
 
             sw.Write(headerReader.ReadToEnd());
+            headerReader.Close();
 
             sw.Write("<font face=\"" + this.FONT_NORMAL.Name + "\">\r\n");
 
@@ -2226,6 +2227,7 @@ namespace CalcLetter
             StreamReader footerReader = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("CalcLetter.footer.html"), System.Text.Encoding.Unicode);
 
             sw.Write(footerReader.ReadToEnd());
+            footerReader.Close();
             sw.Close();
 
             try

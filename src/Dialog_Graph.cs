@@ -668,6 +668,7 @@ namespace CalcLetter
 			}
 			catch
 			{
+				Label_Msg.Text = "範囲・繰り返しの値を見直してください。";
 				return;
 			}
 
@@ -972,7 +973,7 @@ namespace CalcLetter
 				return;
 			}
 
-			Excel.Application ExcelApp;
+			Excel.Application ExcelApp = null;
 			Excel.Workbook ExcelBook;
 			Excel._Worksheet activeSheet;
 			Excel.ChartObject excelChartObj;
@@ -1024,6 +1025,7 @@ namespace CalcLetter
 			catch
 			{
 				Label_Msg.Text = "Excelファイルを操作できません。";
+				if(ExcelApp != null) ExcelApp.Quit();
 				return;
 			}
 

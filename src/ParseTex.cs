@@ -289,7 +289,7 @@ namespace CalcLetter {
 		private static string RightSide(string equation) {
 			string left = LeftSide(equation);
 			// The right side starts right after the left side, and the single relation character
-			// is then dropped, so "x=3" gives "3".
+			// is then dropped, so "x=3" gives "3"; a line without a relation sign has none.
 			string right = equation.Substring(left.Count(), equation.Count() - left.Count());
 
 			if(right.Count() > 0) {
@@ -298,6 +298,8 @@ namespace CalcLetter {
 					right[0] == '>' || right[0] == '＞' || right[0] == '≧'
 				)
 					right = right.Substring(1, right.Count() - 1);
+				else
+					right = "";
 			}
 			return right;
 		}
